@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using DORVANEX;
+using static DORVANEX;
 
 /// <summary>
 /// Shared helpers for logging, pixel and unit conversion, renderer alpha, click picking and ad

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using UnityEngine.UI;
-using DORVANEX;
+using static DORVANEX;
 
 /// <summary>
 /// Shared dialog. ShowMessage sets the buttons and BuyMode, and YesButtonPressed acts on the last
