@@ -438,9 +438,7 @@ public class DGAbilityScript : MonoBehaviour {
 			{	
 			   case 1:
 					if(ShieldTxt.text == string.Empty) {
-						// The check is strictly greater than, so a balance exactly equal to the
-						// price cannot buy.
-						if(MyPlayerData.Gems > ShieldPrice) {
+						if(MyPlayerData.Gems >= ShieldPrice) {
 							MyPlayerData.Abilities[MyPlayerData.AbilityCount] = "Shield";
 							MyPlayerData.AbilityCount++;
 							ShieldTxt.text = MyPlayerData.AbilityCount.ToString();
@@ -466,7 +464,7 @@ public class DGAbilityScript : MonoBehaviour {
 					break;
 			   case 2:
 					if(InvisibleTxt.text == string.Empty) {
-						if(MyPlayerData.Gems > InvisiblePrice) {
+						if(MyPlayerData.Gems >= InvisiblePrice) {
 							MyPlayerData.Abilities[MyPlayerData.AbilityCount] = "Invisible";
 							MyPlayerData.AbilityCount++;
 							InvisibleTxt.text = MyPlayerData.AbilityCount.ToString();
@@ -492,7 +490,7 @@ public class DGAbilityScript : MonoBehaviour {
 					break;
 			   case 3:
 					if(SlowTxt.text == string.Empty) {
-						if(MyPlayerData.Gems > SlowPrice) {
+						if(MyPlayerData.Gems >= SlowPrice) {
 							MyPlayerData.Abilities[MyPlayerData.AbilityCount] = "Slow";
 							MyPlayerData.AbilityCount++;
 							SlowTxt.text = MyPlayerData.AbilityCount.ToString();
@@ -518,7 +516,7 @@ public class DGAbilityScript : MonoBehaviour {
 					break;
 			   case 4:
 					if(FreezeTxt.text == string.Empty) {
-						if(MyPlayerData.Gems > FreezePrice) {
+						if(MyPlayerData.Gems >= FreezePrice) {
 							MyPlayerData.Abilities[MyPlayerData.AbilityCount] = "Freeze";
 							MyPlayerData.AbilityCount++;
 							FreezeTxt.text = MyPlayerData.AbilityCount.ToString();

@@ -356,6 +356,7 @@ public class DodgeGame : MonoBehaviour
 			Playing=false;
 			CancelInvoke("Timer");
 			CancelInvoke("SpawnGem");
+			CancelInvoke("SpawnShield");
 
 			if (GetComponent<AudioSource>().isPlaying==true)
 			{
@@ -1373,6 +1374,7 @@ public class DodgeGame : MonoBehaviour
 			MyEventManager.TriggerLevelComplete();
 			CancelInvoke("Timer");
 			CancelInvoke("SpawnGem");
+			CancelInvoke("SpawnShield");
 			Playing=false;
 			TimerTxt.text="Level "+MyPlayerData.MaxLevel;
 
@@ -1482,6 +1484,7 @@ public class DodgeGame : MonoBehaviour
 		if(!MyGameData.isBonusLevel)
 		{
 			Invoke ("SpawnGem",UnityEngine.Random.Range(MinTimeSpawnGem,MaxTimeSpawnGem));
+			Invoke ("SpawnShield",UnityEngine.Random.Range(0f,TimeLeft));
 		}
 
 		//Enable multi touches after the start timer ends (1sec)

@@ -84,6 +84,7 @@ public class MiniGameScreen : MonoBehaviour {
 		UnlockColors.pressedColor = Color.red;
 		// Needs LockColors filled in first, since unlocked games take that colour set.
 		ProcessMiniGames();
+		FormBubblePop();
 
 		// Spawns one bubble every half second; CreateBubbles stops the repeat once NumBubble
 		// exist, so 50 bubbles take about 25 seconds.
@@ -254,6 +255,7 @@ public class MiniGameScreen : MonoBehaviour {
 
 
 	public void MGPressed(int num){
+		UnlockMiniGame(num);
 	}//--- End of MGPressed ---
 
 

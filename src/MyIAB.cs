@@ -286,7 +286,7 @@ public class MyIAB : MonoBehaviour
 		}
 	}
 
-	private bool CheckItem(int Item)
+	public bool CheckItem(int Item)
 	{
 
 		switch(Item)

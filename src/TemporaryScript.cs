@@ -29,6 +29,7 @@ public class TemporaryScript : MonoBehaviour {
 		}else{
 			CancelInvoke();
 			Pressing = false;
+			Ready = true;
 	}
 	}
 	void FixedUpdate(){

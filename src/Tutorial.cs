@@ -75,6 +75,9 @@ public class Tutorial : MonoBehaviour {
 	//----------------------------------
 	void Start () {
 		MyGameData.isTutorial = true;
+		SceneNumber = 0;
+		FollowPlayer = true;
+		CanControl = false;
 		BubbleWall = Instantiate(Resources.Load("Bubble Blue")) as GameObject;
 		BubbleWall.transform.position = new Vector2(0f, 0f);
 		BubbleWall.transform.localScale = Vector3.one;

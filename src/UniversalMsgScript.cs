@@ -79,7 +79,11 @@ public class UniversalMsgScript : MonoBehaviour
                 case "NO-ADS":
                     { iMyIAB.BuyItem(1); break; }
                 case "RESTORE":
-                    { break; }
+                    {
+                        if (iMyIAB.CheckItem(1)) { MyGameData.GameHaveAds = false; ShowMessage("PURCHASE RESTORED!"); }
+                        else { ShowMessage("NO PURCHASE FOUND!"); }
+                        return;
+                    }
                 case "STORE":
                     {
                         MyEventManager.TriggerShowStore();
