@@ -1,7 +1,7 @@
 // Stand-in for the engine's 2D physics: a plain step with no gravity and no solver. Bodies move by
-// their velocity each fixed step; colliders are circles. A trigger pair reports once when it starts
-// to overlap; a solid pair reports in each step in which its two colliders overlap and close in on
-// each other, so a script that turns a body back at a wall is told only while it still heads in.
+// their velocity each fixed step; colliders are circles. A pair reports when it starts to overlap;
+// a solid pair also reports in each later step in which its colliders still overlap and close in on
+// each other, so a body that a script turned the wrong way at a wall is turned back out.
 using System;
 using System.Collections.Generic;
 
@@ -119,7 +119,7 @@ namespace UnityEngine
 						Engine.SendToObject(a.gameObject, "OnTriggerEnter2D", b);
 						Engine.SendToObject(b.gameObject, "OnTriggerEnter2D", a);
 					}
-					else if (Vector2.Dot(a.Velocity - b.Velocity, apart) > 0)
+					else if (!touching.Contains((a, b)) || Vector2.Dot(a.Velocity - b.Velocity, apart) > 0)
 					{
 						Vector2 va = a.Velocity, vb = b.Velocity;
 						Engine.SendToObject(a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject, relativeVelocity = va - vb });
