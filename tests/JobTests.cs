@@ -244,4 +244,301 @@ public class JobTests
 		Assert.False(shield.activeSelf || MyPlayerData.HaveShield);
 		Assert.True(DodgeGame.Playing);
 	}
+
+	[Fact]
+	public void J9_AbilitiesAreRedeemedReturnedAndFiredInOrder()
+	{
+		Driver.ToDodgeGame(1);
+		MyPlayerData.Gems = 8000;
+		Driver.Do("click Invisible", "click Slow", "click Freeze");
+		Assert.Equal(0, MyPlayerData.Gems);
+		Assert.Equal(new[] { "1", "2", "3" }, new[] { Driver.Text("InvisibleTxt"), Driver.Text("SlowTxt"), Driver.Text("FreezeTxt") });
+		Driver.Do("click Shield");
+		Assert.Equal("PURCHASE GEMS!", Driver.Text("Title"));
+		Driver.Do("click No", "click Slow");
+		Assert.Equal("2", Driver.Text("SlowTxt"));
+		Driver.Do("click Freeze");
+		Assert.Equal(3000, MyPlayerData.Gems);
+		Assert.Equal("", Driver.Text("FreezeTxt"));
+		Driver.Do("click Freeze");
+		Assert.Equal(new[] { "Invisible", "Slow", "Freeze" }, MyPlayerData.Abilities.Take(3));
+
+		Driver.Do("click Settings", "wait 1", "click Auto Use", "click Done", "wait 1");
+		Assert.True(MyGameData.AutoStart);
+		Driver.Do("click Play", "wait 0.1");
+		Assert.True(MyPlayerData.HaveInvisibility);
+		Assert.Equal(0.2f, Driver.Player.renderer.material.color.a, 3);
+		Assert.True(Driver.Player.GetComponent<CircleCollider2D>().isTrigger);
+		Driver.Survive(5);
+		Assert.True(MyPlayerData.HaveSlow && !MyPlayerData.HaveInvisibility);
+		Assert.Equal(1f, Driver.Player.renderer.material.color.a);
+		Assert.Equal(2.5f / 3, DGMineScript.Speed, 3);
+		Driver.Survive(5);
+		Assert.True(MyPlayerData.HaveFreeze && !MyPlayerData.HaveSlow);
+		Assert.Equal(0f, DGMineScript.Speed);
+		Driver.Survive(5);
+		Assert.False(MyPlayerData.HaveFreeze);
+		Assert.Equal(2.5f, DGMineScript.Speed, 3);
+	}
+
+	[Fact]
+	public void J10_TheStoreShowsBillingPricesAndOnlyAGrantedPackCreditsGems()
+	{
+		Driver.ToDodgeGame(1);
+		Driver.Do("click Shield", "click Yes");
+		Assert.True(Driver.Find("Store") != null);
+		Assert.Equal(new[] { "$0.99", "$1.99", "$2.99" }, new[] { Driver.Text("Pack Price"), Driver.Text("Sack Price"), Driver.Text("Barrel Price") });
+		Driver.Do("click Pack of Gems");
+		Assert.Equal("BUY PACK OF GEMS!", Driver.Text("Title"));
+		Assert.True(Driver.Find("Store") == null);
+		Driver.Do("click Yes", "wait 1.1");
+		Assert.Equal(0, MyPlayerData.Gems);
+
+		Driver.Do("click Shield", "click Yes", "click Close Store");
+		Assert.True(Driver.Find("Store") == null);
+		OpenIAB.GrantPurchase("Item1");
+		Driver.Do("click Shield", "click Yes", "click Pack of Gems", "click Yes", "wait 1.1");
+		Assert.Equal(15000, MyPlayerData.Gems);
+		Assert.Equal("15000", Object.FindObjectsOfType<DodgeGame>()[0].TotalGemsTxt.text);
+	}
+
+	[Fact]
+	public void J11_AFinishedRewardVideoGives500GemsAndASkippedOneOnlyHidesTheButton()
+	{
+		Driver.ToDodgeGame(1);
+		MyPlayerData.Gems = 100;
+		Driver.Do("click Play", "wait 0.5");
+		Driver.MeetMine(0.4f);
+		Driver.Do("wait 2", "click Try Again", "wait 3", "click Play", "wait 0.5");
+		Driver.MeetMine(0.4f);
+		Driver.Do("wait 2");
+		Assert.Equal(1, MyGameData.Tries);
+		int gems = MyPlayerData.Gems;
+		Driver.Do("click Bonus Gem", "wait 0.6");
+		Assert.Equal(gems + 500, MyPlayerData.Gems);
+		Assert.Equal((gems + 500).ToString(), Driver.Text("Total Gems"));
+		Assert.Equal(0, MyGameData.Tries);
+		Assert.True(Driver.Find("Bonus Gem") == null);
+
+		Driver.Do("click Try Again", "wait 3", "click Play", "wait 0.5");
+		Driver.MeetMine(0.4f);
+		Driver.Do("wait 2");
+		Advertisement.NextResult = ShowResult.Skipped;
+		gems = MyPlayerData.Gems;
+		Driver.Do("click Bonus Gem", "wait 0.6");
+		Assert.Equal(gems, MyPlayerData.Gems);
+		Assert.True(Driver.Find("Bonus Gem") == null);
+		Assert.Equal("DodgeGame", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J12_SettingsSlideInAreSavedAndAskBillingForNoAdsAndRestore()
+	{
+		Driver.ToMainMenu();
+		Driver.Do("click Settings", "wait 0.1");
+		GameObject panel = Driver.Find("SettingsScreen(Clone)");
+		Assert.InRange(panel.transform.localPosition.y, 1f, 1499f);
+		Driver.Do("wait 1", "click Auto Use", "slide Volume 0.3", "slide Sensitivity 4", "click Done", "wait 1");
+		Assert.Equal(0f, panel.transform.localPosition.y - 1500f);
+		Assert.False(panel.activeSelf);
+
+		Driver.Do("click Settings", "wait 1", "click No-Ads");
+		Assert.Equal("PURCHASE NO-ADS!", Driver.Text("Title"));
+		Driver.Do("click Yes", "click Restore");
+		Assert.True(MyGameData.GameHaveAds);
+		Assert.Equal("CHECK AND RESTORE!", Driver.Text("Title"));
+		Driver.Do("click Yes");
+		Assert.Equal("NO PURCHASE FOUND!", Driver.Text("Title"));
+		Driver.Do("click OK", "click Info", "wait 0.1");
+		Assert.Equal("Tutorial", Application.loadedLevelName);
+
+		Driver.Restart();
+		OpenIAB.GrantPurchase("No Ads");
+		Assert.True(MyGameData.AutoStart);
+		Assert.Equal(0.3f, MyGameData.FXVolume);
+		Assert.Equal(4f, MyGameData.Sensitivity);
+		Driver.Do("wait 7", "click Settings", "wait 1", "click Restore", "click Yes");
+		Assert.Equal("PURCHASE RESTORED!", Driver.Text("Title"));
+		Assert.False(MyGameData.GameHaveAds);
+		Driver.Do("click OK", "click No-Ads");
+		Assert.StartsWith("You are already", Driver.Text("No-Ads Info"));
+	}
+
+	[Fact]
+	public void J13_FacebookLogsInSharesLikesInvitesAndPostsANewBest()
+	{
+		Driver.ToMainMenu();
+		Driver.Do("click Share");
+		Assert.True(FB.IsLoggedIn);
+		Assert.Contains("completed 0 levels", FB.LastFeedCaption);
+		Assert.Equal("Tester", DORVANEX.iMyFB.UserName);
+		Assert.True(Driver.Find("Profile Picture").GetComponent<RawImage>().texture != null);
+		Driver.Do("click Like");
+		Assert.Contains("OpenURL: https://fanpage.example/pages/game-page", Driver.Log);
+		Driver.Do("click FB Login");
+		Assert.Equal("FB NOTIFICATION!", Driver.Text("Title"));
+		Driver.Do("click OK", "click Settings", "wait 1", "click Invite");
+		Assert.Contains("Successfully send request!", Driver.Log);
+
+		Driver.Do("click Done", "wait 1", "click +", "touch 0 -1.5", "release", "wait 2.5", "click Play");
+		Driver.Survive(26);
+		Assert.Equal("1", FB.PostedScore);
+	}
+
+	[Fact]
+	public void J14_GooglePlayShowsTheBoardReportsBestsAndKeepsAnOfflineOne()
+	{
+		Driver.ToMainMenu();
+		Assert.True(Social.localUser.authenticated);
+		Driver.Do("click Leaderboard");
+		Assert.Contains("PlayGames: leaderboards", Driver.Log);
+		DORVANEX.iMyGooglePlay.RevealAchievement("first");
+		Assert.Equal(0, PlayGamesPlatform.Achievements["first"]);
+		MyGooglePlay.UnlockAchievement("first");
+		MyGooglePlay.ReportAchievementProgress("steps", 3);
+		Assert.Equal(100, PlayGamesPlatform.Achievements["first"]);
+		Assert.Equal(3, PlayGamesPlatform.Achievements["steps"]);
+
+		Driver.Do("click +", "touch 0 -1.5", "release", "wait 2.5", "click Play");
+		Driver.Survive(26);
+		Assert.Equal(1, PlayGamesPlatform.Scores["YOUR_LEADERBOARD_ID"]);
+		Driver.Do("wait 4", "network off", "click Next Level", "wait 3", "click Play");
+		Driver.Survive(26);
+		Assert.Equal(1, PlayGamesPlatform.Scores["YOUR_LEADERBOARD_ID"]);
+		Assert.True(MyPlayerData.GPNeedToSave);
+
+		Driver.Restart();
+		Driver.Do("wait 7");
+		Assert.Equal(2, PlayGamesPlatform.Scores["YOUR_LEADERBOARD_ID"]);
+		Assert.False(MyPlayerData.GPNeedToSave);
+
+		PlayGamesPlatform.SeedScore("YOUR_LEADERBOARD_ID", 40);
+		DORVANEX.iMyGooglePlay.SignOut();
+		Assert.False(Social.localUser.authenticated);
+		DORVANEX.iMyGooglePlay.Init();
+		Assert.Equal(2, Driver.Log.Split("PlayGames: activated").Length - 1);
+		Assert.Equal(40, MyPlayerData.BestScore);
+	}
+
+	[Fact]
+	public void J15_ConnectionLossHidesTheOnlineButtonsUntilTheNetworkIsBack()
+	{
+		Driver.Start();
+		Driver.Do("network off", "wait 7");
+		Assert.Equal("CONNECTION ERROR!", Driver.Text("Title"));
+		Assert.True(Driver.Find("Share") == null && Driver.Find("Like") == null && Driver.Find("Leaderboard") == null);
+		Assert.False(DORVANEX.iMyAdMob.isInitialized || DORVANEX.iMyIAB.isInitialized || Social.localUser.authenticated);
+		Driver.Do("click OK", "wait 31");
+		Assert.True(Driver.Find("UniversalMsgScreen(Clone)") == null);
+
+		Driver.Do("network on", "wait 31");
+		Assert.True(Driver.Find("Share") != null && Driver.Find("Like") != null && Driver.Find("Leaderboard") != null);
+		Assert.True(DORVANEX.iMyAdMob.isInitialized && DORVANEX.iMyIAB.isInitialized && Social.localUser.authenticated);
+	}
+
+	[Fact]
+	public void J16_TheMiniGamesScreenScrollsPopsAndGoesBack()
+	{
+		Driver.ToMainMenu();
+		MyPlayerData.Gems = 12;
+		Driver.Do("click Mini Games", "wait 2.2");
+		Assert.Equal("MiniGameScreen", Application.loadedLevelName);
+		Assert.Equal("= 12", Driver.Text("Gem Count"));
+		Driver.Do("wait 3");
+		Assert.InRange(Driver.Find("Bubbles").transform.childCount, 5, 7);
+
+		Transform list = Driver.Find("Scroll View").transform;
+		Driver.Do("touch 2.5 0", "touch 2.5 1");
+		Assert.Equal(7f, list.position.y, 3);
+		Driver.Do("touch 2.5 9", "touch 2.5 10");
+		Assert.Equal(20f, list.position.y, 3);
+		Driver.Do("touch 2.5 -20");
+		Assert.Equal(5f, list.position.y, 3);
+		Driver.Do("release");
+
+		Driver.Do("click Mini Game 1");
+		GameObject pop = Driver.Find("Pop Bubbles");
+		Assert.Equal(15, pop.transform.childCount);
+		Assert.Equal(Driver.Find("MG1").transform.position, pop.transform.position);
+		Assert.True(Driver.Find("Mini Game 1").GetComponent<Button>().enabled == false);
+		Driver.Do("wait 3.1");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+
+		Driver.Do("click Mini Games", "wait 2.2", "click Main Menu", "wait 2.1");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J17_TheLevelPickerStepsWrapsColoursAndRepeatsWhileHeld()
+	{
+		Driver.ToMainMenu();
+		Text label = Driver.Find("Level Number").GetComponent<Text>();
+		Driver.Do("click -");
+		Assert.Equal("500", label.text);
+		Assert.Equal(Color.red, label.color);
+		Driver.Do("click +");
+		Assert.Equal("0", label.text);
+		Assert.Equal(Color.green, label.color);
+
+		Driver.Do("click +", "touch 2.5 4.5", "wait 0.1", "release");
+		Assert.Equal(1, MyPlayerData.MaxLevel);
+		Driver.Do("touch 2.5 4.5", "wait 1", "release");
+		Assert.Equal(4, MyPlayerData.MaxLevel);
+		MyPlayerData.MaxLevel = 10;
+		Driver.Do("click +");
+		Assert.Equal(Color.green, label.color);
+	}
+
+	[Fact]
+	public void J18_ProgressAndSettingsComeBackAfterARestart()
+	{
+		Driver.ToMainMenu();
+		Driver.Do("click +", "click +", "click Settings", "wait 1", "click Auto Use", "slide Volume 0.4", "slide Sensitivity 3");
+		MyPlayerData.Gems = 321;
+		MyPlayerData.BestScore = 7;
+		MyPlayerData.Abilities[0] = "Slow";
+		MyPlayerData.AbilityCount = 1;
+		MyPlayerData.GPScore = 9;
+		MyPlayerData.GPNeedToSave = true;
+
+		Driver.Restart();
+		Assert.Equal(321, MyPlayerData.Gems);
+		Assert.Equal(2, MyPlayerData.MaxLevel);
+		Assert.Equal(7, MyPlayerData.BestScore);
+		Assert.Equal(1, MyPlayerData.AbilityCount);
+		Assert.Equal("Slow", MyPlayerData.Abilities[0]);
+		Assert.Equal("PlayTester", MyPlayerData.PlayerName);
+		Assert.True(MyPlayerData.GPNeedToSave);
+		Assert.Equal(9, MyPlayerData.GPScore);
+		Assert.True(MyGameData.AutoStart);
+		Assert.Equal(0.4f, MyGameData.FXVolume);
+		Assert.Equal(3f, MyGameData.Sensitivity);
+	}
+
+	[Fact]
+	public void J19_HelpersConvertWithTheCameraChangeOnlyAlphaAndSaveKeys()
+	{
+		Driver.Start();
+		Assert.Equal(1f, MyTools.PixelsToUnity2D(96));
+		Assert.Equal(53, MyTools.UnityToPixels2D(0.555f));
+		GameObject thing = new GameObject("Thing");
+		Renderer renderer = thing.AddComponent<SpriteRenderer>();
+		renderer.material.color = new Color(0.2f, 0.4f, 0.6f, 1);
+		MyTools.AdjustAlpha(thing, 0.5f);
+		Assert.Equal(new Color(0.2f, 0.4f, 0.6f, 0.5f), renderer.material.color);
+		MyTools.MakeTransparent(thing);
+		Assert.Equal(0f, renderer.material.color.a);
+		MyTools.MakeOpaque(thing);
+		Assert.Equal(new Color(0.2f, 0.4f, 0.6f, 1), renderer.material.color);
+
+		MyPlayerData.SaveData("Name Key", "Ann");
+		MyPlayerData.SaveData("Int Key", 3);
+		MyPlayerData.SaveData("Bool Key", true);
+		MyPlayerData.SaveData("Float Key", 1.5f);
+		Driver.Restart();
+		Assert.Equal("Ann", PlayerPrefs.GetString("Name Key"));
+		Assert.Equal(3, PlayerPrefs.GetInt("Int Key"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Bool Key"));
+		Assert.Equal(1.5f, PlayerPrefs.GetFloat("Float Key"));
+	}
 }
