@@ -106,13 +106,14 @@ namespace OnePF
 
 	public static class OpenIAB
 	{
-		// The stand-in store's catalogue, keyed by store sku: title and price.
+		// The stand-in store's catalogue: title and price, keyed by the product part of a store sku
+		// (what follows its last underscore).
 		static readonly Dictionary<string, string[]> catalogue = new Dictionary<string, string[]>
 		{
-			{ "bubbledodge_noads", new string[] { "No Ads", "$1.99" } },
-			{ "bubbledodge_packofgems", new string[] { "Pack of Gems", "$0.99" } },
-			{ "bubbledodge_sackofgems", new string[] { "Sack of Gems", "$1.99" } },
-			{ "bubbledodge_barrelofgems", new string[] { "Barrel of Gems", "$2.99" } },
+			{ "noads", new string[] { "No Ads", "$1.99" } },
+			{ "packofgems", new string[] { "Pack of Gems", "$0.99" } },
+			{ "sackofgems", new string[] { "Sack of Gems", "$1.99" } },
+			{ "barrelofgems", new string[] { "Barrel of Gems", "$2.99" } },
 		};
 
 		// Store name -> (game sku -> store sku).
@@ -145,15 +146,7 @@ namespace OnePF
 				OpenIABEventManager.RaiseBillingNotSupported("No connection to a store");
 				return;
 			}
-			store = OpenIAB_Android.STORE_GOOGLE;
-			if (options != null && options.prefferedStoreNames != null && options.prefferedStoreNames.Length > 0)
-			{
-				store = options.prefferedStoreNames[0];
-			}
-			else if (options != null && options.availableStoreNames != null && options.availableStoreNames.Length > 0)
-			{
-				store = options.availableStoreNames[0];
-			}
+			store = options.prefferedStoreNames[0];
 			Log("billing set up with " + store);
 			OpenIABEventManager.RaiseBillingSupported();
 		}
@@ -245,7 +238,7 @@ namespace OnePF
 			owned[sku] = new Purchase(sku, "order-" + lastOrder);
 		}
 
-		// Test hook: forgets sku maps, owned purchases, set-up state and event subscribers.
+		// Test hook: forgets sku maps, owned purchases and set-up state.
 		public static void Reset()
 		{
 			skuMaps.Clear();
@@ -253,7 +246,6 @@ namespace OnePF
 			store = null;
 			debugLogging = false;
 			lastOrder = 0;
-			OpenIABEventManager.Clear();
 		}
 
 		// Why the store cannot answer now, or null if it can.
@@ -276,7 +268,7 @@ namespace OnePF
 			Dictionary<string, string> map;
 			string storeSku;
 			string[] entry;
-			if (sku != null && skuMaps.TryGetValue(store, out map) && map.TryGetValue(sku, out storeSku) && catalogue.TryGetValue(storeSku, out entry))
+			if (sku != null && skuMaps.TryGetValue(store, out map) && map.TryGetValue(sku, out storeSku) && catalogue.TryGetValue(storeSku.Substring(storeSku.LastIndexOf('_') + 1), out entry))
 			{
 				return entry;
 			}

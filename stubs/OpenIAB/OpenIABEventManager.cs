@@ -51,17 +51,4 @@ public static class OpenIABEventManager
 	{
 		consumePurchaseFailedEvent?.Invoke(error);
 	}
-
-	// Drops every subscriber; used by OpenIAB.Reset.
-	internal static void Clear()
-	{
-		billingSupportedEvent = null;
-		billingNotSupportedEvent = null;
-		queryInventorySucceededEvent = null;
-		queryInventoryFailedEvent = null;
-		purchaseSucceededEvent = null;
-		purchaseFailedEvent = null;
-		consumePurchaseSucceededEvent = null;
-		consumePurchaseFailedEvent = null;
-	}
 }
