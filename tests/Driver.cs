@@ -57,6 +57,7 @@ static class Driver
 	{
 		StringBuilder output = new StringBuilder();
 		foreach (string command in commands) { output.Append(Host.Command(command)); }
+		Assert.Empty(Engine.Errors);
 		return output.ToString();
 	}
 

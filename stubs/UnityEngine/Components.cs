@@ -20,9 +20,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public int width, height;
-
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public class Sprite : Object { }
@@ -84,10 +82,8 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public bool isPlaying;
-
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class Animator : Behaviour { }
@@ -95,9 +91,8 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public Color startColor = Color.white;
-		public int playCount;
 
-		public void Play() { playCount++; }
+		public void Play() { }
 	}
 
 	public class CanvasGroup : Component

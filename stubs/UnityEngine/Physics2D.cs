@@ -11,11 +11,11 @@ namespace UnityEngine
 	{
 		public Vector2 velocity;
 		public float rotation;
-		public float mass = 1;
 
+		/// <summary>A force over one fixed step, on a body of mass 1.</summary>
 		public void AddForce(Vector2 force)
 		{
-			velocity += force * (Time.fixedDeltaTime / mass);
+			velocity += force * Time.fixedDeltaTime;
 		}
 
 		public void AddForceAtPosition(Vector2 force, Vector2 position)

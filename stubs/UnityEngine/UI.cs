@@ -14,7 +14,6 @@ namespace UnityEngine.UI
 	public class Image : Behaviour
 	{
 		public Color color = Color.white;
-		public Sprite sprite;
 	}
 
 	public class RawImage : Behaviour
@@ -24,7 +23,7 @@ namespace UnityEngine.UI
 
 	public struct ColorBlock
 	{
-		public Color normalColor, highlightedColor, pressedColor, disabledColor;
+		public Color pressedColor;
 	}
 
 	public class ButtonClickedEvent
@@ -37,7 +36,7 @@ namespace UnityEngine.UI
 
 	public class Button : Behaviour
 	{
-		public ColorBlock colors = new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, disabledColor = Color.white };
+		public ColorBlock colors = new ColorBlock { pressedColor = Color.white };
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
 
