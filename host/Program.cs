@@ -104,6 +104,9 @@ public static class Host
 		}
 		text.Append("buttons: " + string.Join(", ", buttons) + "\n");
 		text.Append("gems: " + MyPlayerData.Gems + "  level: " + MyPlayerData.MaxLevel + "  best: " + MyPlayerData.BestScore + "\n");
+		// What the screen shows of a fired power-up: the shield, a faded player, slowed or still mines.
+		text.Append("power-ups on:" + (MyPlayerData.HaveShield ? " Shield" : "") + (MyPlayerData.HaveInvisibility ? " Invisible" : "")
+			+ (MyPlayerData.HaveSlow ? " Slow" : "") + (MyPlayerData.HaveFreeze ? " Freeze" : "") + "\n");
 		return text.ToString();
 	}
 }

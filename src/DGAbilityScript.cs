@@ -94,6 +94,7 @@ public class DGAbilityScript : MonoBehaviour {
 	void HandleOnGameStart ()
 	{
 		if(MyPlayerData.AbilityCount > 0) {
+			MyPlayerData.CanUseAbility = true;
 			ProcessAbilities(false);
 		}
 	}

@@ -61,11 +61,8 @@ public class RulesTests
 		Assert.Equal("", Driver.Text("FreezeTxt"));
 		Driver.Do("click Invisible");
 		Assert.Equal(3, MyPlayerData.AbilityCount);
-		Driver.Do("click Freeze", "click Play", "wait 0.5");
-		Driver.MeetMine(0.4f);
+		Driver.Do("click Freeze", "click Play", "touch 2 4", "release", "touch 2 4", "release");
 		Assert.Equal(new[] { "Shield", "Invisible", "Slow", "Freeze" }, MyPlayerData.Abilities);
-
-		Driver.Do("wait 2", "click Try Again", "wait 3", "click Play", "touch 2 4", "release", "touch 2 4", "release");
 		Assert.False(MyPlayerData.HaveShield);
 		Driver.Do("wait 1", "touch 2 4", "release", "touch 2 4", "release");
 		Assert.True(MyPlayerData.HaveShield);
