@@ -8,9 +8,6 @@ using GoogleMobileAds.Api;
 /// </summary>
 public class MyAdMob : MonoBehaviour
 {
-    public static bool Initialized;
-    public static bool AutoStart;
-
     public bool isInitialized;
 
     public InterstitialAd FullAd;
@@ -22,13 +19,6 @@ public class MyAdMob : MonoBehaviour
     public delegate void FullAdClosed();
     public static event FullAdClosed OnFullAdClosed;
 
-    void Awake()
-    {
-        // AutoStart is on so that the full ad exists before MyTools.ShowRandomFullAd asks for it.
-        AutoStart = true;
-        Initialized = true;
-    }
-
     // Use this for initialization
     void Start()
     {
@@ -37,7 +27,8 @@ public class MyAdMob : MonoBehaviour
         FullAdUnitId = "YOUR_ADMOB_FULL_AD_UNIT_ID";
         BannerUnitId = "YOUR_ADMOB_BANNER_UNIT_ID";
 
-        if (AutoStart) { Init(); }
+        // The ads are made at start so that the full ad exists before MyTools.ShowRandomFullAd asks for it.
+        Init();
 
         MyTools.Log("MyAdMob Class Initialized!");
     }
