@@ -57,7 +57,8 @@ public class DGAbilityScript : MonoBehaviour {
 	void HandleOnLevelComplete ()
 	{
 		// Active effects are ended first, then the unused abilities are carried over to the next
-		// round.
+		// round. The round is over, so ending the effects fires no further ability.
+		isGameOver = true;
 		AbilityDuration();
 		PrepareAbilities();
 	}
@@ -105,13 +106,13 @@ public class DGAbilityScript : MonoBehaviour {
 		BubbleWall.transform.position = Vector2.zero;
 		BubbleWall.transform.localScale = Vector3.one;
 		BubbleWall.transform.localScale *= MyGameData.BWallScaler;
-		BubbleWall.SetActive(false);
 
 		// The panel is placed one bubble width in from the left screen edge, plus its own
 		// half-width, and just below the centre line. The temporary bubble exists only to measure
 		// its scaled bounds and is destroyed afterwards.
 		StatX = -MyGameData.UnityXMax + BubbleWall.renderer.bounds.size.x + renderer.bounds.extents.x;
 		StatY = -BubbleWall.renderer.bounds.extents.y - renderer.bounds.extents.y;
+		BubbleWall.SetActive(false);
 		transform.position = new Vector2(StatX,StatY);
 		Destroy(BubbleWall);
 
@@ -379,7 +380,7 @@ public class DGAbilityScript : MonoBehaviour {
 					MyPlayerData.CanUseAbility = false;
 					// The shield has no timer. It stays until something else clears it. Every
 					// other ability ends after 5 seconds.
-					if(!MyPlayerData.HaveShield) {
+					if(MyPlayerData.Abilities[MyPlayerData.ActiveAbility - 1] != "Shield") {
 						Invoke("AbilityDuration",5);
 					}
 				}

@@ -29,9 +29,9 @@ public class DGBubbleWallScript : MonoBehaviour
 		BubbleWall.transform.position = Vector2.zero;
 		BubbleWall.transform.localScale = Vector3.one;
 		BubbleWall.transform.localScale *= MyGameData.BWallScaler;
-		BubbleWall.SetActive(false);
 		WSize = BubbleWall.renderer.bounds.size;
 		WExtents = BubbleWall.renderer.bounds.extents;
+		BubbleWall.SetActive(false);
 		Destroy(BubbleWall);
 		// After Destroy in the same frame, the reference still compares as non-null, so this
 		// branch runs.

@@ -49,8 +49,8 @@ public class DGInputScript : MonoBehaviour {
         BubbleWall.transform.position = Vector2.zero;
         BubbleWall.transform.localScale = Vector3.one;
         BubbleWall.transform.localScale *= MyGameData.BWallScaler;
-        BubbleWall.SetActive(false);
         WSize =  BubbleWall.renderer.bounds.size;
+        BubbleWall.SetActive(false);
         Destroy(BubbleWall);
         
         // Bounds are half extents in world units: e.g. orthographic size 5 at aspect 0.5 gives

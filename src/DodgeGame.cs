@@ -20,6 +20,7 @@ public class DodgeGame : MonoBehaviour
 	private bool Fading;
 	private int Select;
 	public GameObject WallTile;
+	private float WallTileHeight;
 	public GameObject GemContainer;
 
 	public GameObject LCScreen;
@@ -971,11 +972,13 @@ public class DodgeGame : MonoBehaviour
 			NextLevelButton.SetActive(false);
 		}
 
-		// The wall tile stays inactive. It is kept so that SpawnGem can read its height.
+		// The wall tile stays inactive. Its height is read for SpawnGem first, since an inactive
+		// renderer has empty bounds.
 		WallTile=Instantiate(Resources.Load("Bubble Blue"))as GameObject;
 		WallTile.transform.position=Vector2.zero;
 		WallTile.transform.localScale=Vector3.one;
 		WallTile.transform.localScale*=MyGameData.BWallScaler;
+		WallTileHeight=WallTile.GetComponent<Renderer>().bounds.size.y;
 		WallTile.SetActive(false);
 
 		MineMultiplierTxt.text="x"+MineCount.ToString();
@@ -1619,7 +1622,7 @@ public class DodgeGame : MonoBehaviour
 		GameObject gemobj=Instantiate(Resources.Load("Gem"))as GameObject;
 		// The top of the range is lowered by the wall tile height, so a gem can't appear partly
 		// above the spawn area.
-		gemobj.transform.position=new Vector2(Random.Range(-XMax,XMax),UnityEngine.Random.Range(-YMax,YMax-WallTile.GetComponent<Renderer>().bounds.size.y));
+		gemobj.transform.position=new Vector2(Random.Range(-XMax,XMax),UnityEngine.Random.Range(-YMax,YMax-WallTileHeight));
 		gemobj.transform.parent=GemContainer.transform;
 		Invoke ("SpawnGem",UnityEngine.Random.Range(MinTimeSpawnGem,MaxTimeSpawnGem));
 	}

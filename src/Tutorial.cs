@@ -82,12 +82,12 @@ public class Tutorial : MonoBehaviour {
 		BubbleWall.transform.position = new Vector2(0f, 0f);
 		BubbleWall.transform.localScale = Vector3.one;
 		BubbleWall.transform.localScale *= MyGameData.BWallScaler;
-		BubbleWall.SetActive(false);
 
 		// Puts the status bar just inside the bubble wall on the left and just below its centre.
 		// The wall is only made to measure it and is then destroyed.
 		StatX = -MyGameData.UnityXMax + BubbleWall.renderer.bounds.size.x + StatusBar.renderer.bounds.extents.x;
 		StatY = -BubbleWall.renderer.bounds.extents.y - StatusBar.renderer.bounds.extents.y;
+		BubbleWall.SetActive(false);
 		StatusBar.transform.position = new Vector2(StatX, StatY);
 
 		Destroy(BubbleWall);

@@ -42,9 +42,9 @@ public class TutorialInputScript : MonoBehaviour {
 		BubbleWall.transform.position = Vector2.zero;
 		BubbleWall.transform.localScale = Vector3.one;
 		BubbleWall.transform.localScale *= MyGameData.BWallScaler;
-		BubbleWall.SetActive(false);
 		// The wall is made only to measure its size and is destroyed straight away.
 		WSize = BubbleWall.renderer.bounds.size;
+		BubbleWall.SetActive(false);
 		Destroy(BubbleWall);
 
 		YLimit = Camera.main.orthographicSize;

@@ -85,7 +85,8 @@ public class JobTests
 		Driver.Do("click Next", "wait 3.1");
 		Assert.True(Driver.Find("Message 2") != null);
 		GameObject player = Driver.Find("Player Bubble");
-		float limit = Object.FindObjectsOfType<TutorialInputScript>()[0].XLimit;
+		Renderer wall = Driver.Find("Right Wall").renderer;
+		float limit = wall.bounds.center.x - wall.bounds.extents.x - Driver.Player.renderer.bounds.extents.x;
 		Driver.Do("touch -2 -3", "touch 0 -3", "touch 2 -3", "touch 4 -3");
 		Assert.Equal(limit, player.transform.position.x, 2);
 		Driver.Do("release");
@@ -130,7 +131,9 @@ public class JobTests
 		Assert.Equal(2.5f, DGMineScript.Speed);
 		Assert.Equal((Color)new Color32(69, 114, 138, 255), Camera.main.backgroundColor);
 
-		Driver.Do("click Play");
+		Driver.Do("click Play", "touch -2 -3", "touch 2 -3", "touch 4 -3", "release");
+		Renderer wall = Driver.Find("Right Wall").renderer;
+		Assert.Equal(wall.bounds.center.x - wall.bounds.extents.x, Driver.Player.renderer.bounds.center.x + Driver.Player.renderer.bounds.extents.x, 2);
 		Driver.Survive(1.5f);
 		DGGemsScript gem = Object.FindObjectsOfType<DGGemsScript>()[0];
 		Driver.Survive(2.8f);
@@ -223,7 +226,8 @@ public class JobTests
 	public void J8_TheShieldPowerUpTakesOneMineThenBlinksAway()
 	{
 		Driver.ToDodgeGame(1);
-		Driver.Do("click Play");
+		MyPlayerData.Gems = 2500;
+		Driver.Do("click Slow", "click Play");
 		GameObject powerUp = null;
 		for (int i = 0; i < 250 && powerUp == null; i++)
 		{
@@ -233,6 +237,11 @@ public class JobTests
 		Driver.MovePlayer(powerUp.transform.GetChild(0).position);
 		GameObject shield = Driver.Find("Player Shield");
 		Assert.True(MyPlayerData.HaveShield && shield != null);
+		Driver.Do("touch 2 4", "release", "touch 2 4", "release");
+		Assert.True(MyPlayerData.HaveSlow);
+		Driver.Survive(5.2f);
+		Assert.False(MyPlayerData.HaveSlow);
+		Assert.Equal(2.5f, DGMineScript.Speed, 3);
 
 		Driver.Do("wait 0.1");
 		Driver.MeetMine(1.1f);

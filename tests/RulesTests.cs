@@ -87,6 +87,14 @@ public class RulesTests
 		Assert.Equal("Slow Icon", panel.Ability1.sprite.name);
 		Assert.Equal("Freeze Icon", panel.Ability2.sprite.name);
 		Assert.False(panel.Ability3.gameObject.activeSelf);
+
+		MyPlayerData.Gems = 7500;
+		Driver.Do("click Shield", "click Invisible", "click Settings", "wait 1", "click Auto Use", "click Done", "wait 1", "click Play", "wait 0.1");
+		Assert.True(MyPlayerData.HaveSlow);
+		Driver.Survive(26);
+		Assert.Equal("Level 1", Driver.Text("Timer"));
+		Assert.Equal(new[] { "Invisible", null, null, null }, MyPlayerData.Abilities);
+		Assert.Equal("1", Driver.Text("InvisibleTxt"));
 	}
 
 	[Fact]

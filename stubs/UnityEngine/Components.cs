@@ -31,10 +31,12 @@ namespace UnityEngine
 		public Vector2 size = Vector2.one;
 		public Material material = new Material();
 
+		/// <summary>Empty, as in the engine, while the object is inactive.</summary>
 		public Bounds bounds
 		{
 			get
 			{
+				if (!gameObject.activeInHierarchy) { return new Bounds(Vector3.zero, Vector3.zero); }
 				Vector3 s = transform.lossyScale;
 				return new Bounds(transform.position, new Vector3(size.x * Math.Abs(s.x), size.y * Math.Abs(s.y), 0));
 			}
