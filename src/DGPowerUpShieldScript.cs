@@ -13,7 +13,7 @@ public class DGPowerUpShieldScript : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D (Collider2D col){
-		if(col.name.Equals("Player")){
+		if(col.name.Equals("Player") && Shadow.activeSelf){
 			MyTools.Log("Collected a PowerUp!");
 			// The value 1000 marks a shield pickup, so no gem may ever be worth exactly 1000.
 			MyEventManager.TriggerPlayerCollect(1000); // special value of 1000 to indicate shield, just in case we need this value to change
@@ -22,7 +22,8 @@ public class DGPowerUpShieldScript : MonoBehaviour {
 			audio.PlayOneShot(audio.clip,MyGameData.FXVolume); 
 			particleSystem.Play();
 			// The object stays alive for one second so the sound and particles can finish;
-			// collisions are not disabled in the meantime.
+			// collisions are not disabled in the meantime, but with the shadow off they collect
+			// nothing more.
 			Invoke("DestroyMe",1.0f);  // Give us time to finish playing the particle effect
 		}		
 	}

@@ -454,7 +454,8 @@ public class DodgeGame : MonoBehaviour
 			
 			for(int y=0;y<=ymax;y++)
 			{
-				if(Vector2.Distance(new Vector2(startX,tmpStart),Vector2.zero)>gemsize.y)
+				// The bottom cell of the column is the gem spawned above.
+				if(y>0 && Vector2.Distance(new Vector2(startX,tmpStart),Vector2.zero)>gemsize.y)
 				{
 					gemobj=Instantiate(Resources.Load("Gem"))as GameObject;
 					gemobj.transform.parent=GemContainer.transform;
@@ -552,7 +553,7 @@ public class DodgeGame : MonoBehaviour
 		MyTools.Log("Loading Level Config according to Player Max Level");
 		TimeLeft=25;
 
-		// Mine count and background colour step up by level band. From level 101 to 500, speed
+		// Mine count and background colour step up by level band. From level 101 on, speed
 		// follows a formula instead. For example, level 120 gives 0.5+20*0.1 = 2.5.
 		if(MyPlayerData.MaxLevel>=1 && MyPlayerData.MaxLevel<=10)//10
 		{
@@ -603,7 +604,7 @@ public class DodgeGame : MonoBehaviour
 			BGColor=new Color32(60,255,230,255);
 			DGMineScript.Speed=0.5f+((MyPlayerData.MaxLevel-250)*0.05f);
 		}
-		else if(MyPlayerData.MaxLevel>=301 && MyPlayerData.MaxLevel<=500)//500
+		else if(MyPlayerData.MaxLevel>=301)
 		{
 			MineCount=MaxMineCount;
 			BGColor=new Color32(255,255,255,255);
@@ -1058,6 +1059,14 @@ public class DodgeGame : MonoBehaviour
 					else
 					{
 						LCScreenAnimating=false;
+						// With nothing collected there is no count-up, so a completed level gets
+						// its bonus here.
+						if(LCSTitleTxt.text=="LEVEL COMPLETED!")
+						{
+							LCBonusLine.SetActive(true);
+							MyPlayerData.Gems+=BonusAmount*MineCount;
+							TotalGemsTxt.text=MyPlayerData.Gems.ToString();
+						}
 					}
 
 					TxtCounter=0;

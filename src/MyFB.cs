@@ -25,6 +25,7 @@ public class MyFB : MonoBehaviour {
 	public static event FBProfilePictureLoaded OnFBProfilePictureLoaded;
 
 	static FacebookDelegate gg;
+	int APIRetries = 0;
 
 	void OnDestroy(){
 	}
@@ -46,12 +47,17 @@ public class MyFB : MonoBehaviour {
 		MyTools.Log ("MyFB Class Initialized!");
 	}
 
+	/// <summary>
+	/// The SDK is initialized once; a later call, such as a press while logged out, goes straight
+	/// to the login step.
+	/// </summary>
 	public void Init(){
-		FB.Init (SetInit, OnHideUnity , null);
 		if (isInitialized) {
 			MyTools.Log("MyFB Initialized already!");
+			SetInit();
 			return;
 			}
+		FB.Init (SetInit, OnHideUnity , null);
 		MyTools.Log ("FaceBook Initializing!");
 		isInitialized = true;
 	}
@@ -108,6 +114,7 @@ public class MyFB : MonoBehaviour {
 	void OnLoggedIn(){
 		if(OnFBLoggedIn != null){OnFBLoggedIn();}
 		MyTools.Log("Logged in. ID: " + FB.UserId);
+		APIRetries = 0;
 		FB.API("/me?fields=id,first_name,friends.limit(100).fields(first_name,id)",HttpMethod.GET, APICallback);
 		LoadUserPicture ();
 	}
@@ -123,13 +130,17 @@ public class MyFB : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// On error the same query is sent again, and UserName is set only from a successful reply.
+	/// On error the same query is sent again, at most 3 times a login, and UserName is set only
+	/// from a successful reply.
 	/// </summary>
 	void APICallback(FBResult result){
 		MyTools.Log ("APICallback triggerd!");
 		if (result.Error != null) {
 			MyTools.Log (result.Error);
-			FB.API("/me?fields=id,first_name,friends.limit(100).fields(first_name,id)",HttpMethod.GET, APICallback);
+			if (APIRetries < 3) {
+				APIRetries++;
+				FB.API("/me?fields=id,first_name,friends.limit(100).fields(first_name,id)",HttpMethod.GET, APICallback);
+			}
 			return;
 		}
 		var dict = Json.Deserialize(result.Text) as Dictionary<string,object>;
@@ -151,7 +162,9 @@ public class MyFB : MonoBehaviour {
 			// Only the presence of each key matters, and obj is overwritten. "cancelled" is
 			// checked first, so a reply with both keys counts as cancelled.
 			object obj = 0;
-			if (dict.TryGetValue ("cancelled", out obj)) {
+			if (dict == null) {
+				MyTools.Log ("Error sending request!");
+			} else if (dict.TryGetValue ("cancelled", out obj)) {
 				MyTools.Log ("User cancelled the invite!");
 			} else if (dict.TryGetValue ("request", out obj)) {
 				MyTools.Log ("Successfully send request!");

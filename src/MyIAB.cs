@@ -162,20 +162,30 @@ public class MyIAB : MonoBehaviour
 			MyTools.Log(inventory.ToString());
 			_inventory = inventory;
 		
-			// Value is the gem amount given per pack: 15000 for Item2, 40000 for Item3 and Item4.
+			// Value is the gem amount given per pack: 15000 for Item2, 40000 for Item3 and Item4. A
+			// pack the store has no details for keeps its title and price.
 			OnePF.SkuDetails MyPrice = inventory.GetSkuDetails(Product2);
-			Item2.Title = MyPrice.Title;
-			Item2.Price = MyPrice.Price;
+			if(MyPrice != null)
+			{
+				Item2.Title = MyPrice.Title;
+				Item2.Price = MyPrice.Price;
+			}
 			Item2.Value = 15000;
 			MyPrice = null;
 			MyPrice = inventory.GetSkuDetails(Product3);
-			Item3.Title = MyPrice.Title;
-			Item3.Price = MyPrice.Price;
+			if(MyPrice != null)
+			{
+				Item3.Title = MyPrice.Title;
+				Item3.Price = MyPrice.Price;
+			}
 			Item3.Value = 40000;
 			MyPrice = null;
 			MyPrice = inventory.GetSkuDetails(Product4);
-			Item4.Title = MyPrice.Title;
-			Item4.Price = MyPrice.Price;
+			if(MyPrice != null)
+			{
+				Item4.Title = MyPrice.Title;
+				Item4.Price = MyPrice.Price;
+			}
 			Item4.Value = 40000;
 			MyPrice = null;
 			

@@ -31,10 +31,11 @@ public class SplashScreen : MonoBehaviour {
 	void Update(){
 		if((Input.touchCount > 0) || Input.GetMouseButtonDown(0)){
 			// A touch or click skips the wait: the screen jumps to full alpha and starts fading
-			// out.
+			// out, with the online services set up as at the end of the wait.
 			if(!fade){
 				CGroup.alpha = 1;
-				fade = true;
+				show = false;
+				StartFade();
 			}//--- End of if
 		}//--- End of if
 	}//--- End of Update ---

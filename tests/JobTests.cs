@@ -20,11 +20,11 @@ public class JobTests
 		Assert.InRange(splash.alpha, 0.3f, 0.8f);
 		Assert.True(MyNetwork.NetworkTested && MyNetwork.isNetworkAvailable);
 
-		Driver.Do("touch 0 0", "release");
+		Driver.Do("touch 0 0");
 		Assert.Equal(1f, splash.alpha, 2);
-		Driver.Do("wait 1");
+		Assert.True(Social.localUser.authenticated);
+		Driver.Do("release", "wait 1");
 		Assert.InRange(splash.alpha, 0.2f, 0.99f);
-		Assert.False(Social.localUser.authenticated);
 		Driver.Do("wait 1.2");
 
 		Assert.Equal("MainMenu", Application.loadedLevelName);
@@ -212,7 +212,7 @@ public class JobTests
 
 		Driver.MovePlayer(enemy);
 		Assert.False(DodgeGame.Playing);
-		Driver.Do("wait 3");
+		Driver.Do("wait 5");
 		Assert.Equal("LEVEL COMPLETED!", Driver.Text("Result Title"));
 		Assert.Equal(MyPlayerData.Score + 200, MyPlayerData.Gems);
 		Assert.Equal(11, MyPlayerData.MaxLevel);
@@ -366,7 +366,9 @@ public class JobTests
 		Assert.True(MyGameData.AutoStart);
 		Assert.Equal(0.3f, MyGameData.FXVolume);
 		Assert.Equal(4f, MyGameData.Sensitivity);
-		Driver.Do("wait 7", "click Settings", "wait 1", "click Restore", "click Yes");
+		Driver.Do("wait 1");
+		OpenIAB.mapSku("Item2", OpenIAB_Android.STORE_GOOGLE, "bubbledodge_unlisted");
+		Driver.Do("wait 6", "click Settings", "wait 1", "click Restore", "click Yes");
 		Assert.Equal("PURCHASE RESTORED!", Driver.Text("Title"));
 		Assert.False(MyGameData.GameHaveAds);
 		Driver.Do("click OK", "click No-Ads");
