@@ -57,22 +57,18 @@ public class MyTools : MonoBehaviour
         // Pixels per unit for an orthographic camera: screen height divided by twice the
         // orthographic size. For example, 1000 px / 2 / 5 = 100 px per unit, so 50 px becomes 0.5
         // units. Camera.main must exist.
-        float unitsPerPixel = Screen.height / 2f / Camera.main.orthographicSize;
+        float pixelsPerUnit = Screen.height / 2f / Camera.main.orthographicSize;
 
         // Converting a 50px x 50px size sprite into a Unity unit
-        float unit = Pix / unitsPerPixel;
-
-        return unit;
+        return Pix / pixelsPerUnit;
     }
 
     public static int UnityToPixels2D(float Unit)
     {
-        float unitsPerPixel = Screen.height / 2f / Camera.main.orthographicSize;
+        float pixelsPerUnit = Screen.height / 2f / Camera.main.orthographicSize;
 
         // The cast truncates toward zero, so 0.555 units at 100 px per unit gives 55, not 56.
-        int pixel = (int)(Unit * unitsPerPixel);
-
-        return pixel;
+        return (int)(Unit * pixelsPerUnit);
     }
 
     /* Adjust transparency value */
