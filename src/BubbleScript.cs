@@ -65,10 +65,10 @@ public bool Moving = true;
 		rigidbody2D.velocity = Vector2.up*Speed;
 		transform.position = new Vector2(Random.Range(-XPos,XPos),-YPos); 
 
-		// The int overload of Random.Range excludes its upper bound, so num is 1 to 9, each case
-		// is reachable and default never runs.
-		int num = Random.Range(1,10);
-		switch(num){
+		// The int overload of Random.Range excludes its upper bound, so RandomColor is 1 to 9, each
+		// case is reachable and default never runs.
+		int RandomColor = Random.Range(1,10);
+		switch(RandomColor){
 		case 1:
 			renderer.material.color = Color.blue;
 			break;
