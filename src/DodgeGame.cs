@@ -435,8 +435,8 @@ public class DodgeGame : MonoBehaviour
 		Destroy(gemobj);
 
 		//Calculate the number of gems can fit in screen
-		float startY=(float)(gemsize.y*8.5);
-		float startX=(float)(gemsize.x*3.5);
+		float startY=gemsize.y*8.5f;
+		float startX=gemsize.x*3.5f;
 		startX=-startX;
 		float tmpStart=-startY;
 		int xmax=7;
