@@ -1,4 +1,4 @@
-// One test a job of shared/JOBS.md, driven as a player does, through the host's scenes and commands.
+// One test for each thing the game does, driven as a player does, through the host's scenes and commands.
 using System.Linq;
 using GoogleMobileAds.Api;
 using GooglePlayGames;
@@ -11,7 +11,7 @@ using Xunit;
 public class JobTests
 {
 	[Fact]
-	public void J1_SplashFadesThenServicesStartAndMainMenuLoads()
+	public void SplashFadesThenServicesStartAndMainMenuLoads()
 	{
 		Driver.Start();
 		Assert.Equal("SplashScreen", Application.loadedLevelName);
@@ -34,7 +34,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J2_BubblesRiseUpTo75AndPopWhenTouchedWhileTitlesSlide()
+	public void BubblesRiseUpTo75AndPopWhenTouchedWhileTitlesSlide()
 	{
 		Driver.ToMainMenu();
 		GameObject title = Driver.Find("Title 1");
@@ -59,7 +59,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J3_StartBubbleFadesShowsAnAdThenANewSaveGetsTheTutorial()
+	public void StartBubbleFadesShowsAnAdThenANewSaveGetsTheTutorial()
 	{
 		Driver.ToMainMenu();
 		MyPlayerData.Gems = 40;
@@ -75,7 +75,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J4_TutorialWalksItsStepsAndAgainFromTheSettings()
+	public void TutorialWalksItsStepsAndAgainFromTheSettings()
 	{
 		Driver.ToMainMenu();
 		Driver.Do("touch 0 -1.5", "release", "wait 2.5");
@@ -122,7 +122,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J5_ALevelIsSetFromTheSaveAndCompletedAfter25Seconds()
+	public void ALevelIsSetFromTheSaveAndCompletedAfter25Seconds()
 	{
 		Driver.ToMainMenu();
 		Driver.Do("click +", "touch 0 -1.5", "release", "wait 2.5");
@@ -167,7 +167,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J6_AMineOnThePlayerFailsTheLevelAndTryAgainReplaysIt()
+	public void AMineOnThePlayerFailsTheLevelAndTryAgainReplaysIt()
 	{
 		Driver.ToDodgeGame(3);
 		MyPlayerData.Gems = 70;
@@ -191,7 +191,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J7_EveryEleventhLevelIsABonusGridThenTheNormalLevel()
+	public void EveryEleventhLevelIsABonusGridThenTheNormalLevel()
 	{
 		Driver.ToDodgeGame(11);
 		Assert.Equal("- BONUS LEVEL! -", Driver.Text("Timer"));
@@ -223,7 +223,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J8_TheShieldPowerUpTakesOneMineThenBlinksAway()
+	public void TheShieldPowerUpTakesOneMineThenBlinksAway()
 	{
 		Driver.ToDodgeGame(1);
 		MyPlayerData.Gems = 2500;
@@ -255,7 +255,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J9_AbilitiesAreRedeemedReturnedAndFiredInOrder()
+	public void AbilitiesAreRedeemedReturnedAndFiredInOrder()
 	{
 		Driver.ToDodgeGame(1);
 		MyPlayerData.Gems = 8000;
@@ -291,7 +291,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_TheStoreShowsBillingPricesAndOnlyAGrantedPackCreditsGems()
+	public void TheStoreShowsBillingPricesAndOnlyAGrantedPackCreditsGems()
 	{
 		Driver.ToDodgeGame(1);
 		Driver.Do("click Shield", "click Yes");
@@ -312,7 +312,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11_AFinishedRewardVideoGives500GemsAndASkippedOneOnlyHidesTheButton()
+	public void AFinishedRewardVideoGives500GemsAndASkippedOneOnlyHidesTheButton()
 	{
 		Driver.ToDodgeGame(1);
 		MyPlayerData.Gems = 100;
@@ -341,7 +341,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J12_SettingsSlideInAreSavedAndAskBillingForNoAdsAndRestore()
+	public void SettingsSlideInAreSavedAndAskBillingForNoAdsAndRestore()
 	{
 		Driver.ToMainMenu();
 		Driver.Do("click Settings", "wait 0.1");
@@ -376,7 +376,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J13_FacebookLogsInSharesLikesInvitesAndPostsANewBest()
+	public void FacebookLogsInSharesLikesInvitesAndPostsANewBest()
 	{
 		Driver.ToMainMenu();
 		Driver.Do("click Share");
@@ -397,7 +397,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J14_GooglePlayShowsTheBoardReportsBestsAndKeepsAnOfflineOne()
+	public void GooglePlayShowsTheBoardReportsBestsAndKeepsAnOfflineOne()
 	{
 		Driver.ToMainMenu();
 		Assert.True(Social.localUser.authenticated);
@@ -432,7 +432,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J15_ConnectionLossHidesTheOnlineButtonsUntilTheNetworkIsBack()
+	public void ConnectionLossHidesTheOnlineButtonsUntilTheNetworkIsBack()
 	{
 		Driver.Start();
 		Driver.Do("network off", "wait 7");
@@ -448,7 +448,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J16_TheMiniGamesScreenScrollsPopsAndGoesBack()
+	public void TheMiniGamesScreenScrollsPopsAndGoesBack()
 	{
 		Driver.ToMainMenu();
 		MyPlayerData.Gems = 12;
@@ -480,7 +480,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J17_TheLevelPickerStepsWrapsColoursAndRepeatsWhileHeld()
+	public void TheLevelPickerStepsWrapsColoursAndRepeatsWhileHeld()
 	{
 		Driver.ToMainMenu();
 		Text label = Driver.Find("Level Number").GetComponent<Text>();
@@ -501,7 +501,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J18_ProgressAndSettingsComeBackAfterARestart()
+	public void ProgressAndSettingsComeBackAfterARestart()
 	{
 		Driver.ToMainMenu();
 		Driver.Do("click +", "click +", "click Settings", "wait 1", "click Auto Use", "slide Volume 0.4", "slide Sensitivity 3");
@@ -527,7 +527,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J19_HelpersConvertWithTheCameraChangeOnlyAlphaAndSaveKeys()
+	public void HelpersConvertWithTheCameraChangeOnlyAlphaAndSaveKeys()
 	{
 		Driver.Start();
 		Assert.Equal(1f, MyTools.PixelsToUnity2D(96));
