@@ -381,7 +381,7 @@ public class DGAbilityScript : MonoBehaviour {
 					// The shield has no timer. It stays until something else clears it. Every
 					// other ability ends after 5 seconds.
 					if(MyPlayerData.Abilities[MyPlayerData.ActiveAbility - 1] != "Shield") {
-						Invoke("AbilityDuration",5);
+						Invoke("AbilityDuration",MyPlayerData.AbilitiesCoolDown);
 					}
 				}
 			} else {
